@@ -12,9 +12,7 @@ public class BikeRotate : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 	
-		// Rotates a fixed 0.8 degrees about Y each frame, so spin speed depends on frame rate;
-		// movingspeed is not read here.
-		this.transform.Rotate (0,0.8f, 0);
+		this.transform.Rotate (0,movingspeed, 0);
 
 
 	}

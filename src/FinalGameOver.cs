@@ -25,6 +25,7 @@ public class FinalGameOver : MonoBehaviour {
 		PlayerPrefs.SetInt ("TotalEarning", totalEarning);
 		timeTxt.transform.GetComponent<Text> ().text= " "+PlayerPrefs.GetInt ("Time")+" Sec";
 		earningTxt.transform.GetComponent<Text> ().text=" $ "+PlayerPrefs.GetInt ("Earning");
+		totalEarningTxt.transform.GetComponent<Text> ().text=" $ "+totalEarning;
 
 		// The static condition set during the race is checked first, so the string keys below only
 		// decide when it matched none of these.
@@ -41,6 +42,15 @@ public class FinalGameOver : MonoBehaviour {
 		if(PlayerPrefs.GetInt ("UnlockedLevel")==PlayerPrefs.GetInt ("Level")){
 				
 				PlayerPrefs.SetInt ("UnlockedLevel",PlayerPrefs.GetInt ("UnlockedLevel")+1);
+			}
+			// Every third level, the rate dialog shows once; RateUs set to 1 keeps it from showing
+			// again.
+			if(PlayerPrefs.GetInt ("Level")%3==0)
+			{
+				if(PlayerPrefs.GetInt ("RateUs")==0){
+				dialog.SetActive(true);
+					PlayerPrefs.SetInt ("RateUs",1);
+					}
 			}
 			levelComplete.SetActive(true);
 			

@@ -123,11 +123,10 @@ public class HudCameraScript : MonoBehaviour {
 		parkingPoints[tmpLevelNo-1].SetActive(true);
 	
 		
-		// mytime is still 0 here, so this shows 0 until Update overwrites it.
-		timeRemaning.text=" "+((int)mytime) + " Sec";
-		
 		// The countdown starts from the level's time limit in seconds.
 		mytime=levels[tmpLevelNo -1].levelTime;
+		
+		timeRemaning.text=" "+((int)mytime) + " Sec";
 		
 
             cameraPosition=1;
@@ -152,6 +151,7 @@ public class HudCameraScript : MonoBehaviour {
 	{
 		
 		Time.timeScale=1.0f;
+		GameOver.cond = GameOverConditon.NONE;
 		PlayerPrefs.SetString ("Gameover", "LevelSkipped");
 		Application.LoadLevel ("Gamover");
 		

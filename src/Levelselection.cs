@@ -107,9 +107,9 @@ public class Levelselection : MonoBehaviour {
 	void unlockLevels(int num)
 	{
 		
-		// Hides the lock overlay, the first child of each button, for levels 1 to num; num larger
-		// than the button count would overrun the array.
-		for(int i=0;i<num;i++)
+		// Hides the lock overlay, the first child of each button, for levels 1 to num, as far as
+		// there are buttons.
+		for(int i=0;i<num && i<levelButton.Length;i++)
 		{
 			levelButton[i].transform.GetChild(0).gameObject.SetActive(false);
 			
