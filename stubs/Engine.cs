@@ -420,8 +420,6 @@ namespace UnityEngine.SceneManagement
 			scenes[loadedScene]();
 			building = false;
 			Say("scene: " + loadedScene);
-			foreach (var text in objects.SelectMany(o => o.components.OfType<UI.Text>()))
-				text.shown = text.text;
 			foreach (var o in objects.ToList())
 				if (o.activeInHierarchy)
 					foreach (var behaviour in o.Behaviours())
