@@ -67,7 +67,7 @@ public class FinalGameOver : MonoBehaviour {
 			AdsController.instance.ShowIntertestial();	
 			playCrashSound();
 			crash.SetActive(true);
-		} else if(PlayerPrefs.GetString("GameOver")=="LevelComplete")
+		} else if(PlayerPrefs.GetString("Gameover")=="LevelComplete")
 		{
 			playCompleteSound();
 			if(PlayerPrefs.GetInt ("UnlockedLevel")==PlayerPrefs.GetInt ("Level")){
@@ -88,8 +88,9 @@ public class FinalGameOver : MonoBehaviour {
 
 		}else if(PlayerPrefs.GetString("Gameover")=="LevelSkipped")
 		{
-			// Level 24 is the last, so skipping it does not raise UnlockedLevel.
-			if(PlayerPrefs.GetInt ("Level")<24){
+			// Level 24 is the last, so skipping it does not raise UnlockedLevel; as on completion,
+			// only skipping the highest unlocked level unlocks the next.
+			if(PlayerPrefs.GetInt ("Level")<24 && PlayerPrefs.GetInt ("UnlockedLevel")==PlayerPrefs.GetInt ("Level")){
 			PlayerPrefs.SetInt ("UnlockedLevel",PlayerPrefs.GetInt ("UnlockedLevel")+1);
 			}
 		}

@@ -152,6 +152,8 @@ public class HudCameraScript : MonoBehaviour {
 		
 		Time.timeScale=1.0f;
 		GameOver.cond = GameOverConditon.NONE;
+		PlayerPrefs.SetInt("Earning",0);
+		PlayerPrefs.SetInt("Time",0);
 		PlayerPrefs.SetString ("Gameover", "LevelSkipped");
 		Application.LoadLevel ("Gamover");
 		
@@ -166,6 +168,8 @@ public class HudCameraScript : MonoBehaviour {
 			// Runs only after the countdown sets isstart.
 			TimeCalcultion();
 
+			// From 60 seconds up, TimeCalcultion's minutes and seconds stand.
+			if(mytime<60)
 			timeRemaning.text=" "+((int)mytime) + " Sec";
 			
 			

@@ -201,7 +201,7 @@ public class GameTests
 		Assert.False(Shown("Controls"));
 		Type("wait 2.2");
 		Assert.True(Shown("Controls"));
-		Assert.Equal(" 62 Sec", Text("TimeRemaining"));
+		Assert.Equal("1:02", Text("TimeRemaining"));
 		Assert.Contains("ad: banner top left", Said());
 	}
 
@@ -278,17 +278,20 @@ public class GameTests
 	[Fact]
 	public void SkipAfterACompletedRaceTakesTheSkipBranch()
 	{
-		GameOver.cond = GameOverConditon.LEVEL_COMPLETED;
-		PlayerPrefs.SetInt("UnlockedLevel", 5);
-		Race(2);
+		PlayerPrefs.SetInt("UnlockedLevel", 1);
+		Race(1);
+		Type("trigger EndPoint", "wait 3.4", "FinalGameOver.Next", "wait 6.1");
 		Type("HudCameraScript.skipLevelyesButton", "wait 0.02");
 		Assert.Equal("Gamover", SceneManager.loadedScene);
 		Assert.False(Shown("LevelCompletePanel"));
-		Assert.Equal(6, PlayerPrefs.GetInt("UnlockedLevel"));
+		Assert.Equal(3, PlayerPrefs.GetInt("UnlockedLevel"));
+		Assert.Equal(300, PlayerPrefs.GetInt("TotalEarning"));
+		Assert.Equal(" $ 0", Text("EarningText"));
 		PlayerPrefs.SetInt("Level", 24);
+		PlayerPrefs.SetInt("UnlockedLevel", 24);
 		Load("Gamover");
 		Type("wait 0.02");
-		Assert.Equal(6, PlayerPrefs.GetInt("UnlockedLevel"));
+		Assert.Equal(24, PlayerPrefs.GetInt("UnlockedLevel"));
 	}
 
 	[Fact]
