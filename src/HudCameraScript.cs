@@ -107,12 +107,10 @@ public class HudCameraScript : MonoBehaviour {
 			parkingPoints.Add (parkingPoint.transform.GetChild(i).gameObject);
 		}
 
-		int tmpLevelNo =PlayerPrefs.GetInt("Level");
-
 		// Each spawn point's first child holds the start position and rotation for the level of
 		// the same index.
-		Loader.transform.position=  Spawnpoints[tmpLevelNo-1].transform.GetChild(0).position; 
-		Loader.transform.rotation =  Spawnpoints[tmpLevelNo-1].transform.GetChild(0).rotation;
+		Loader.transform.position=  Spawnpoints[levelpref-1].transform.GetChild(0).position; 
+		Loader.transform.rotation =  Spawnpoints[levelpref-1].transform.GetChild(0).rotation;
 
 		// All parking points are hidden first so only the current level's one stays visible.
 		for(int i = 0; i < parkingPoints.Count; i++)
@@ -120,11 +118,11 @@ public class HudCameraScript : MonoBehaviour {
 			parkingPoints[i].SetActive(false);
 		}
 
-		parkingPoints[tmpLevelNo-1].SetActive(true);
+		parkingPoints[levelpref-1].SetActive(true);
 	
 		
 		// The countdown starts from the level's time limit in seconds.
-		mytime=levels[tmpLevelNo -1].levelTime;
+		mytime=levels[levelpref -1].levelTime;
 		
 		timeRemaning.text=" "+((int)mytime) + " Sec";
 		
@@ -315,8 +313,7 @@ public class HudCameraScript : MonoBehaviour {
 				
 				// From 60 seconds up the time shows as minutes and seconds, for example 125 as
 				// 2:05.
-				string minu=string.Format("{0}:{1:00}", (int)mytime / 60, (int)mytime % 60);
-				timeRemaning.text=minu;
+				timeRemaning.text=string.Format("{0}:{1:00}", (int)mytime / 60, (int)mytime % 60);
 			}
 			
 			
