@@ -131,11 +131,11 @@ public class FinalGameOver : MonoBehaviour {
 	public void mainMenu()
 	{
 		loading.SetActive (true);
-		StartCoroutine (Wait1());
+		StartCoroutine (WaitforMainMenu());
 	}
 
 	
-	private IEnumerator Wait1()
+	private IEnumerator WaitforMainMenu()
 	{
 		yield return new WaitForSeconds(2);
 
@@ -153,11 +153,11 @@ public class FinalGameOver : MonoBehaviour {
 			AdsController.instance.ShowIntertestial ();
 						loading.SetActive (true);
 						PlayerPrefs.SetInt ("Level",PlayerPrefs.GetInt ("Level")+1);
-						StartCoroutine (Wait2());
+						StartCoroutine (WaitforNext());
 				}
 		}
 	
-	private IEnumerator Wait2()
+	private IEnumerator WaitforNext()
 	{
 		yield return new WaitForSeconds(2);
 		Application.LoadLevel("Mainscene");
